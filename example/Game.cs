@@ -17,7 +17,7 @@ public static class Game
 		return 0;
 	}
 
-	/// <summary>Each argument is a bool of setup to switch on, or the screen's WIDTHxHEIGHT.</summary>
+	/// <summary>Each argument is a bool of setup to switch on, or the screen's WIDTHxHEIGHT. Returns with the menu started.</summary>
 	public static void Start(params string[] args)
 	{
 		Screen.width = 960;
@@ -34,7 +34,7 @@ public static class Game
 				throw new ArgumentException("usage: example [mute|japaneseLanguageMode|resetScores|resetItems|resetLives|collectedAll ...] [WIDTHxHEIGHT]");
 		Scenes.Register(flags);
 		Engine.Boot("boot");
-		Engine.Frame();
+		Engine.Run(2 * Engine.FrameTime);
 	}
 
 	/// <summary>wait SECONDS, jump, tap, or the name of a tapped button's message.</summary>
