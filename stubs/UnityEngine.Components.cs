@@ -139,14 +139,14 @@ namespace UnityEngine
 			foreach (var body in Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.rigidbody).Where(r => r != null).ToList())
 			{
 				if (body.useGravity) body.velocity = body.velocity + gravity * dt;
-				body.transform.position = body.transform.position + body.velocity * dt;
+				var moved = body.velocity * dt;
+				body.transform.position = body.transform.position + moved;
 				foreach (var mine in body.gameObject.components.OfType<Collider>().ToList())
 					foreach (var other in all.Where(o => o.gameObject != body.gameObject))
 					{
 						if (mine.destroyed || other.destroyed) continue;
 						Bounds a = mine.bounds, b = other.bounds;
-						float ox = Math.Min(a.max.x, b.max.x) - Math.Max(a.min.x, b.min.x);
-						float oy = Math.Min(a.max.y, b.max.y) - Math.Max(a.min.y, b.min.y);
+						float ox = Overlap(a.min.x, a.max.x, b.min.x, b.max.x), oy = Overlap(a.min.y, a.max.y, b.min.y, b.max.y);
 						var pair = (mine, other);
 						if (ox <= 0 || oy <= 0) { triggers.Remove(pair); continue; }
 						if (mine.isTrigger || other.isTrigger)
@@ -156,7 +156,7 @@ namespace UnityEngine
 							other.gameObject.SendMessage("OnTriggerEnter", mine);
 							continue;
 						}
-						PushOut(body, a, b, ox, oy);
+						PushOut(body, a, b, ox, oy, moved);
 						touching.Add(pair);
 						var message = contacts.Contains(pair) ? "OnCollisionStay" : "OnCollisionEnter";
 						mine.gameObject.SendMessage(message, new Collision { gameObject = other.gameObject, collider = other });
@@ -172,12 +172,19 @@ namespace UnityEngine
 			contacts = touching;
 		}
 
-		/// <summary>Out along the shallower side; the velocity into the other box on that axis is lost.</summary>
-		static void PushOut(Rigidbody body, Bounds a, Bounds b, float ox, float oy)
+		static float Overlap(float aMin, float aMax, float bMin, float bMax) { return Math.Min(aMax, bMax) - Math.Max(aMin, bMin); }
+
+		/// <summary>
+		/// Out through the side it came in by (the shallower side when it was already inside on both
+		/// axes); the velocity into the other box on that axis is lost.
+		/// </summary>
+		static void PushOut(Rigidbody body, Bounds a, Bounds b, float ox, float oy, Vector3 moved)
 		{
 			var p = body.transform.position;
 			var v = body.velocity;
-			if (ox < oy)
+			var was = new Bounds(a.center - moved, a.size);
+			bool alongX = Overlap(was.min.y, was.max.y, b.min.y, b.max.y) > 0 && (Overlap(was.min.x, was.max.x, b.min.x, b.max.x) <= 0 || ox < oy);
+			if (alongX)
 			{
 				float dir = a.center.x < b.center.x ? -1 : 1;
 				p.x += dir * ox;
