@@ -132,8 +132,14 @@ public static class Scenes
 		builder.minGap = new Vector3(1, 0, 0);
 		builder.prefab = new[] { 6, 8, 10, 12, 14 }.Select(w => PlatformPrefab("platform" + w, w)).ToArray();
 		builder.safePlatform = PlatformPrefab("safePlatform", 16);
-		builder.endPlatform = PlatformPrefab("endPlatform", 8);
-		Trigger(Art(Make("turkey", builder.endPlatform, 5, 0.5f), 1, 1)).AddComponent<turkey>();
+		builder.endPlatform = PlatformPrefab("endPlatform", 16);
+		var goal = Art(Make("turkey", builder.endPlatform, 8, 0.5f), 1, 1);
+		goal.AddComponent<turkey>();
+		// Its trigger reaches high, so a runner jumping over the turkey still gets there.
+		var reach = goal.AddComponent<BoxCollider>();
+		reach.isTrigger = true;
+		reach.center = new Vector3(0, 3.5f, 0);
+		reach.size = new Vector3(1, 8, 1);
 		builder.endPlatform.Prefab();
 		builder.starPatterns = new[] { new[] { 0.8f, 1.2f, 0.8f }, new[] { 0.8f, 0.8f, 0.8f } }.Select((heights, n) => {
 			var pattern = Make("stars" + n);

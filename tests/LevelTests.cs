@@ -97,7 +97,7 @@ public class LevelTests : Harness
 		Enter("LoadLevelW1L1");
 		Play("wait 6");
 		var after = Mark();
-		Play("jump", "wait 0.2");
+		Play("tap", "wait 0.2");
 		Assert.True(Runner.rigidbody.velocity.y > 0);
 		Assert.Equal("jumping", Runner.renderer.material.name);
 		Play("jump", "wait 0.1", "jump", "wait 0.1");
@@ -123,7 +123,7 @@ public class LevelTests : Harness
 		Assert.Equal("safePlatform(Clone)", placed[0].at.name);
 		Assert.Equal(-8, placed[0].x);
 		var ends = placed.Where(p => p.at.name == "endPlatform(Clone)").ToList();
-		Assert.Equal(100 - 8 / 4f, Assert.Single(ends).x);
+		Assert.Equal(100 - 16 / 4f, Assert.Single(ends).x);
 		for (int i = 1; placed[i].x < ends[0].x; i++)
 			Assert.InRange(placed[i].x - placed[i - 1].x - placed[i - 1].width, 0.5f, 1.01f);
 		var view = GameObject.Find("Main Camera").transform.position.x;
