@@ -113,7 +113,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 		public Transform transform { get { return gameObject.transform; } }
 	}
 
@@ -159,15 +158,15 @@ namespace UnityEngine
 						PushOut(body, a, b, ox, oy, moved);
 						touching.Add(pair);
 						var message = contacts.Contains(pair) ? "OnCollisionStay" : "OnCollisionEnter";
-						mine.gameObject.SendMessage(message, new Collision { gameObject = other.gameObject, collider = other });
-						other.gameObject.SendMessage(message, new Collision { gameObject = mine.gameObject, collider = mine });
+						mine.gameObject.SendMessage(message, new Collision { gameObject = other.gameObject });
+						other.gameObject.SendMessage(message, new Collision { gameObject = mine.gameObject });
 					}
 			}
 			foreach (var (mine, other) in contacts.Except(touching).ToList())
 			{
 				if (mine.destroyed || other.destroyed) continue;
-				mine.gameObject.SendMessage("OnCollisionExit", new Collision { gameObject = other.gameObject, collider = other });
-				other.gameObject.SendMessage("OnCollisionExit", new Collision { gameObject = mine.gameObject, collider = mine });
+				mine.gameObject.SendMessage("OnCollisionExit", new Collision { gameObject = other.gameObject });
+				other.gameObject.SendMessage("OnCollisionExit", new Collision { gameObject = mine.gameObject });
 			}
 			contacts = touching;
 		}

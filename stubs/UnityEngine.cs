@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static void Boot(string sceneName)
 		{
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-			frame = 0; time = 0; later.Clear(); destroying.Clear(); Input.Reset();
+			frame = 0; time = 0; pendingLevel = null; later.Clear(); destroying.Clear(); Input.Reset();
 			Random.state = new System.Random(1);
 			AudioListener.volume = 1;
 			Load(sceneName);
@@ -284,7 +284,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
@@ -293,9 +292,7 @@ namespace UnityEngine
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
 		internal virtual Component Copy()
 		{
@@ -356,9 +353,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -399,8 +394,6 @@ namespace UnityEngine
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
-
-		internal override Component Copy() { throw new InvalidOperationException("transforms are made with their object"); }
 	}
 
 	public enum Space { World, Self }
@@ -415,7 +408,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public override string ToString() { return "(" + x.ToString("0.0##") + ", " + y.ToString("0.0##") + ")"; }
 	}
 
 	public struct Vector3
@@ -451,8 +443,6 @@ namespace UnityEngine
 			currentVelocity = (currentVelocity - temp * omega) * decay;
 			return target + (change + temp) * decay;
 		}
-
-		public override string ToString() { return "(" + x.ToString("0.0##") + ", " + y.ToString("0.0##") + ", " + z.ToString("0.0##") + ")"; }
 	}
 
 	/// <summary>Rotation is carried along and never applied: the game's objects are never turned.</summary>
@@ -562,18 +552,17 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value); }
 	}
 
-	public enum SystemLanguage { English, French, German, Japanese, Unknown }
+	public enum SystemLanguage { English, Japanese }
 
 	public static class Application
 	{
-		/// <summary>From the machine's language (LANG): ja gives Japanese.</summary>
+		/// <summary>From the machine's language (LANG): ja gives Japanese, anything else English.</summary>
 		public static SystemLanguage systemLanguage
 		{
 			get
 			{
 				var lang = Environment.GetEnvironmentVariable("LANG") ?? "";
-				return lang.StartsWith("ja") ? SystemLanguage.Japanese : lang.StartsWith("fr") ? SystemLanguage.French
-					: lang.StartsWith("de") ? SystemLanguage.German : SystemLanguage.English;
+				return lang.StartsWith("ja") ? SystemLanguage.Japanese : SystemLanguage.English;
 			}
 		}
 
