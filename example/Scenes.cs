@@ -163,8 +163,9 @@ public static class Scenes
 		zone.AddComponent<killzone>();
 
 		var ground = Art(Make("foreground" + world, null, 0, -4), 30, 2);
-		ground.AddComponent<foreground>().factor = 0.05f;
-		ground.GetComponent<foreground>().Yoff = true;
+		var scroll = ground.AddComponent<foreground>();
+		scroll.factor = 0.05f;
+		scroll.Yoff = true;
 		for (int i = 0; i < 2; i++)
 		{
 			var hills = Art(Make("midground" + world + "-" + i, null, i * 20, 0), 20, 6).AddComponent<midground>();

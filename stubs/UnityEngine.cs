@@ -222,11 +222,13 @@ namespace UnityEngine
 
 		internal void Wake()
 		{
-			foreach (var b in components.OfType<MonoBehaviour>().ToList())
-			{
-				if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
-				if (b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
-			}
+			foreach (var b in components.OfType<MonoBehaviour>().ToList()) Wake(b);
+		}
+
+		void Wake(MonoBehaviour b)
+		{
+			if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
+			if (b.enabled && activeInHierarchy) Engine.Call(b, "OnEnable");
 		}
 
 		internal void Kill()
@@ -253,12 +255,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
-			if (c is MonoBehaviour b && !Engine.loading && inScene && activeInHierarchy)
-			{
-				b.awoken = true;
-				Engine.Call(b, "Awake");
-				Engine.Call(b, "OnEnable");
-			}
+			if (c is MonoBehaviour b && !Engine.loading && inScene && activeInHierarchy) Wake(b);
 			return c;
 		}
 
