@@ -117,6 +117,7 @@ public class mainMenu : MonoBehaviour
 	public virtual IEnumerator  Intro ()
 	{
 		if (PlayerPrefs.GetInt("skipIntro") == 1) introSkipped = true;
+		bool skippedAtStart = introSkipped;
 		
 		if (!introSkipped)
 		{
@@ -141,7 +142,7 @@ public class mainMenu : MonoBehaviour
 					skipButton.SetActive(false);
 					// ShowTop runs here and again from SkipIntro below; both calls set the same
 					// screens, so the repeat has no visible effect.
-					ShowTop();
+					if (!introSkipped) ShowTop();
 				
 				}
 				
@@ -149,9 +150,9 @@ public class mainMenu : MonoBehaviour
 		
 		}		
 		
-		// Always reached, whether the intro played fully, was skipped by the button, or skipIntro
-		// was set.
-		SkipIntro();
+		// Reached whether the intro played fully, was skipped by the button, or skipIntro was set;
+		// a button's SkipIntro has already shown the title, so the screen the player opened since stays.
+		if (skippedAtStart || !introSkipped) SkipIntro();
 			
 		// Clears the one-shot skipIntro flag so it applies to a single menu load only.
 		PlayerPrefs.SetInt("skipIntro",0);

@@ -29,6 +29,8 @@ public class platform : MonoBehaviour {
       // Subtract this platform's width before destroying it so the tracked total matches the
       // platforms that remain.
       gameSettings.widthOfCurrentPlatforms = gameSettings.widthOfCurrentPlatforms - mySpace;
+      // Destroy waits for the frame's end; disabled, the frame's later fixed steps don't remove it again.
+      enabled = false;
        Destroy(gameObject);
   }  
 }

@@ -86,9 +86,15 @@ public class MenuTests : Harness
 	public void SkipIntroCutsItShort()
 	{
 		Game.Start();
-		Play("wait 1", "SkipIntro", "wait 8");
+		Play("wait 1", "SkipIntro");
 		Assert.True(Menu.screenTitle.activeSelf && !Menu.cut1.activeSelf);
+		// A screen opened before the skipped cut's wait ends stays open.
+		Play("Showlevels", "wait 8");
+		Assert.True(Menu.screenLevels.activeSelf && !Menu.screenTitle.activeSelf);
 		Assert.DoesNotContain("show cut2", Printed);
+		Reload();
+		Play("wait 7", "SkipIntro", "ShowCredits", "wait 2");
+		Assert.True(Menu.screenCredits.activeSelf && !Menu.screenTitle.activeSelf);
 	}
 
 	[Fact]
