@@ -11,8 +11,7 @@ public class camera : MonoBehaviour
 	
 	public void Awake()
 	{
-		GameObject g = null;
-		g = GameObject.Find("script helper");
+		GameObject g = GameObject.Find("script helper");
 		gameSettings = (gameSettings)g.GetComponent("gameSettings");
 	}
 	

@@ -7,8 +7,7 @@ public class collectable : MonoBehaviour
 	private gameSounds gameSounds;
 	
 	public void Awake () {
-		GameObject g = null;
-		g = GameObject.Find("script helper");
+		GameObject g = GameObject.Find("script helper");
 		logicEvents = (logicEvents)g.GetComponent("logicEvents");
 
 		g = GameObject.Find("Main Camera");

@@ -49,10 +49,8 @@ public class gameSettings : MonoBehaviour
 		cam = Camera.main;
 		// The view height is twice the orthographic size. For example, size 5 at 16:9 gives a
 		// height of 10 and a width of about 17.8.
-		float oh = cam.orthographicSize*2;
-		float ow = oh*cam.aspect;
-		offsetHeight = oh;
-		offsetWidth = ow;
+		offsetHeight = cam.orthographicSize*2;
+		offsetWidth = offsetHeight*cam.aspect;
 		
 		Physics.gravity = new Vector3 (0, gravitySet , 0);
 
@@ -72,8 +70,7 @@ public class gameSettings : MonoBehaviour
 	public void Start () {
 		baseSpeed = speed;
 
-		GameObject g = null;
-		g = GameObject.Find("script helper");
+		GameObject g = GameObject.Find("script helper");
 		logicEvents = (logicEvents)g.GetComponent("logicEvents");
 	}
 

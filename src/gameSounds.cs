@@ -28,8 +28,7 @@ public class gameSounds : MonoBehaviour
 
 		// The looping music is held until the countdown ends.
 		audio.Pause();
-		GameObject g = null;
-		g = GameObject.Find("script helper");
+		GameObject g = GameObject.Find("script helper");
 		gameSettings = (gameSettings)g.GetComponent("gameSettings");
 
 	}

@@ -7,8 +7,7 @@ public class killzone : MonoBehaviour
 	
 	public void Awake() {
 
-		GameObject g = null;
-		g = GameObject.Find("script helper");
+		GameObject g = GameObject.Find("script helper");
 		logic = (logicEvents)g.GetComponent("logicEvents");
 
 	}

@@ -40,10 +40,9 @@ public class levelBuilder : MonoBehaviour
 	
 	public virtual void Awake (  )
 	{
-		GameObject script_helper = null;
-		script_helper = GameObject.Find ( "script helper" ) as GameObject;
+		GameObject script_helper = GameObject.Find ( "script helper" );
 		gameSettings = ( gameSettings ) script_helper.GetComponent ( typeof ( gameSettings ) );
-		script_helper = GameObject.Find ( "script helper" ) as GameObject;
+		script_helper = GameObject.Find ( "script helper" );
 		logicEvents = ( logicEvents ) script_helper.GetComponent ( typeof ( logicEvents ) );
 		this.target = ( Transform ) (GameObject.Find( "Main Camera" ).GetComponent( typeof ( Transform ) ) );
 		maxGap.x = PlayerPrefs.GetInt("MaxGapX");
@@ -51,8 +50,8 @@ public class levelBuilder : MonoBehaviour
 	
 	public virtual void Start (  )
 	{
-		startPosition.y = ( (Component) this.target ).transform.localPosition.y - (gameSettings.offsetHeight / 4);
-		startPosition.x = ( (Component) this.spawner ).transform.localPosition.x;
+		startPosition.y = this.target.transform.localPosition.y - (gameSettings.offsetHeight / 4);
+		startPosition.x = this.spawner.transform.localPosition.x;
 		nextPosition = startPosition;
 	}
 	
@@ -66,14 +65,14 @@ public class levelBuilder : MonoBehaviour
 			// The end platform is set a quarter of its width short of levelLength, so it ends up
 			// mostly inside the level.
 			nextPosition.x = gameSettings.levelLength - (endPlatform.renderer.bounds.size.x / 4);
-			platformPlanted = Instantiate(endPlatform , nextPosition , ((Component)this.spawner).transform.rotation ) as GameObject;
+			platformPlanted = Instantiate(endPlatform , nextPosition , this.spawner.transform.rotation ) as GameObject;
 			endPlanted = true;
 		}
 		else
 		{
 			if ( ( ! (started ) ) && endPlanted == false)
 			{
-				platformPlanted = Instantiate(safePlatform , nextPosition , ((Component)this.spawner).transform.rotation ) as GameObject;
+				platformPlanted = Instantiate(safePlatform , nextPosition , this.spawner.transform.rotation ) as GameObject;
 				started = true; 
 				// The safe platform is placed first. Moving back by twice the gap cancels part of
 				// the advance added below, so the first random platform lands closer.
@@ -85,11 +84,11 @@ public class levelBuilder : MonoBehaviour
 				// used every time, so the array needs at least five entries.
 				if ( nextPosition.x <= (gameSettings.levelLength / 8) * 7)
 				{
-					platformPlanted = Instantiate(prefab[ Random.Range(0 , prefab.Length) ] , nextPosition , ((Component)this.spawner).transform.rotation ) as GameObject;
+					platformPlanted = Instantiate(prefab[ Random.Range(0 , prefab.Length) ] , nextPosition , this.spawner.transform.rotation ) as GameObject;
 				}
 				else
 				{
-					platformPlanted = Instantiate(prefab[4] , nextPosition , ((Component)this.spawner).transform.rotation ) as GameObject;	
+					platformPlanted = Instantiate(prefab[4] , nextPosition , this.spawner.transform.rotation ) as GameObject;	
 				}
 			}
 		}
@@ -99,7 +98,7 @@ public class levelBuilder : MonoBehaviour
 		int lookSee = Random.Range(1,3);
 		if (lookSee == 1 && endPlanted == false)
 		{
-			starBurstPlanted = Instantiate(starPatterns[ Random.Range(0 , starPatterns.Length) ] , platformPlanted.transform.position , ((Component)this.spawner).transform.rotation ) as GameObject;
+			starBurstPlanted = Instantiate(starPatterns[ Random.Range(0 , starPatterns.Length) ] , platformPlanted.transform.position , this.spawner.transform.rotation ) as GameObject;
 			var randomOffsetX = starBurstPlanted.transform.position.x + Random.Range(0,platformPlanted.renderer.bounds.size.x);
 			starBurstPlanted.transform.position = new Vector3(randomOffsetX,starBurstPlanted.transform.position.y,starBurstPlanted.transform.position.z);
 		}
@@ -115,7 +114,7 @@ public class levelBuilder : MonoBehaviour
 			// Each cat prefab is used at most once, since it is removed below. If pileOfCats is
 			// empty and a life is due, indexing fails.
 			var catNumber = Random.Range(0,pileOfCats.Count);
-			lifePlanted = Instantiate(pileOfCats[catNumber] , platformPlanted.transform.position , ((Component)this.spawner).transform.rotation ) as GameObject;
+			lifePlanted = Instantiate(pileOfCats[catNumber] , platformPlanted.transform.position , this.spawner.transform.rotation ) as GameObject;
 			// Keeps the life one life-width away from either edge of the platform. For example,
 			// with a platform 10 wide and a life 2 wide, the offset is between 2 and 8.
 			var lifeX = lifePlanted.transform.position.x + Random.Range(lifePlanted.renderer.bounds.size.x , platformPlanted.renderer.bounds.size.x - lifePlanted.renderer.bounds.size.x);
@@ -144,7 +143,7 @@ public class levelBuilder : MonoBehaviour
 			float hoverMultiplier = Random.Range(5,10); //multiply the hover from the ground number
 			GameObject cc = collectableObjects[Random.Range(0,collectableObjects.Length)];
 			
-			collectablePlanted = Instantiate(cc , platformPlanted.transform.position , ((Component)this.spawner).transform.rotation ) as GameObject;
+			collectablePlanted = Instantiate(cc , platformPlanted.transform.position , this.spawner.transform.rotation ) as GameObject;
 			collectablePlanted.name = cc.name; //collectablePlanted.name instantiates the object with a _CLONE so lose that;
 			var collectableOffsetX = collectablePlanted.transform.position.x + Random.Range(0,platformPlanted.renderer.bounds.size.x);
 			collectablePlanted.transform.position = new Vector3(collectableOffsetX,collectablePlanted.transform.position.y ,collectablePlanted.transform.position.z);
@@ -161,11 +160,9 @@ public class levelBuilder : MonoBehaviour
 		if ( ! ( gapsize < maxGap.x ) )
 			gapsize = Random.Range(maxGap.x ,  minGap.x);
 		
-		float platformSpawnDistanceX = new float();
-
 		// This is the advance to the next platform: the current platform width plus the gap. It is
 		// also added to widthOfCurrentPlatforms, which Update compares against.
-		platformSpawnDistanceX = platformPlanted.renderer.bounds.size.x + gapsize;
+		float platformSpawnDistanceX = platformPlanted.renderer.bounds.size.x + gapsize;
 		
 		gameSettings.widthOfCurrentPlatforms = gameSettings.widthOfCurrentPlatforms + platformSpawnDistanceX;
 		

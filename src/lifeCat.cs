@@ -28,12 +28,11 @@ public class lifeCat : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		GameObject script_helper = null;
-		script_helper = GameObject.Find ( "script helper" ) as GameObject;
+		GameObject script_helper = GameObject.Find ( "script helper" );
 		gameSettings = ( gameSettings ) script_helper.GetComponent ( typeof ( gameSettings ) );
-		script_helper = GameObject.Find ( "Main Camera" ) as GameObject;
+		script_helper = GameObject.Find ( "Main Camera" );
 		gameSounds = ( gameSounds ) script_helper.GetComponent ( typeof ( gameSounds ) );
-		script_helper = GameObject.Find ( "script helper" ) as GameObject;
+		script_helper = GameObject.Find ( "script helper" );
 		logicEvents = ( logicEvents ) script_helper.GetComponent ( typeof ( logicEvents ) );
 	}
 	
@@ -54,20 +53,20 @@ public class lifeCat : MonoBehaviour
 			Destroy ( this.gameObject.collider );
 			if ( this.logicEvents.leaderList.Count == 1)
 			{
-				leader = (GameObject) this.logicEvents.leaderList[0]; //previous cat
+				leader = this.logicEvents.leaderList[0]; //previous cat
 				// With only one entry, the leader is the first in the list, and the cat sits
 				// closer behind it.
 				offSet = Random.Range(1 , 1.5F );
 			}
 			else	
 			{
-				leader = (GameObject) this.logicEvents.leaderList[this.logicEvents.leaderList.Count - 1]; //previous cat
+				leader = this.logicEvents.leaderList[this.logicEvents.leaderList.Count - 1]; //previous cat
 				offSet = Random.Range(2 , 7 );
 			}
 			this.logicEvents.leaderList.Add(this.gameObject);
 			// myNumber is the list count after adding, so the first cat joining a one-entry list
 			// gets 2.
-			myNumber =  (int) (this.logicEvents.leaderList.Count);
+			myNumber =  this.logicEvents.leaderList.Count;
 			StartCoroutine ( GotExtraLife ( ) );
 			waiting = false;
 	}
@@ -89,7 +88,7 @@ public class lifeCat : MonoBehaviour
 				frameFire = Time.time + gameSettings.frameRate;
 			if ( gameSettings.levelMoving == true ) 
 			{
-				((Component)this).renderer.material.SetTextureOffset(("_MainTex"), new Vector2(pixelOffset, 0));
+				renderer.material.SetTextureOffset("_MainTex", new Vector2(pixelOffset, 0));
 				if ( frame > frameCountRunning )
 					 frame = 0;
 				else
@@ -122,7 +121,7 @@ public class lifeCat : MonoBehaviour
 				// If the leader is lost, the cat looks itself up by name and follows the entry
 				// before it. This relies on unique names and an index above 0.
 				var indexCounter = logicEvents.leaderList.FindIndex (tr => tr.name == this.gameObject.name);
-				leader = (GameObject) this.logicEvents.leaderList[indexCounter - 1];
+				leader = this.logicEvents.leaderList[indexCounter - 1];
 				if ( leader.name == "player")
 				offSet = Random.Range(1 , 1.5F );
 			}

@@ -28,8 +28,7 @@ public class logicEvents : MonoBehaviour {
   public List<GameObject> leaderList;
 
   public void Awake() {
-    GameObject scriptholder = null;
-    scriptholder = GameObject.Find("script helper");
+    GameObject scriptholder = GameObject.Find("script helper");
     gameSettings = (gameSettings) scriptholder.GetComponent("gameSettings");
     target = (Transform)GameObject.Find("Main Camera").GetComponent(typeof(Transform));
     scriptholder = GameObject.Find("Main Camera");
@@ -107,8 +106,7 @@ public void SpawnLives() {
 		// Each cat is drawn at random and removed from pileOfCats, so no cat is spawned twice and
 		// the pile shrinks by the number spawned.
 		int randomNumber = UnityEngine.Random.Range(0,levelBuilder.pileOfCats.Count);
-		GameObject objToSpawn = null;
-		objToSpawn = (GameObject) UnityEngine.Object.Instantiate(levelBuilder.pileOfCats[randomNumber], player.transform.position, player.transform.rotation);
+		UnityEngine.Object.Instantiate(levelBuilder.pileOfCats[randomNumber], player.transform.position, player.transform.rotation);
 		levelBuilder.livesSpawned++;
 		levelBuilder.pileOfCats.RemoveAt(randomNumber);
 	}

@@ -180,9 +180,7 @@ public class mainMenu : MonoBehaviour
 		if (PlayerPrefs.GetString("Platform") == "iPad") {
 			if(!buttonResize)
 			{
-				GameObject[] list = levelSelectButtons;
-				
-				foreach (GameObject go in list) {
+				foreach (GameObject go in levelSelectButtons) {
 					go.transform.localScale = go.transform.localScale - new Vector3(.2f,.2f);
 				}				
 				

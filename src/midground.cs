@@ -21,8 +21,7 @@ public class midground : MonoBehaviour {
   public float move;
 	
 	public void Awake() {
-    GameObject scriptholder = null;
-    scriptholder = GameObject.Find("script helper");
+    GameObject scriptholder = GameObject.Find("script helper");
     gameSettings = (gameSettings) scriptholder.GetComponent("gameSettings");
   }
   

@@ -11,8 +11,7 @@ public class platform : MonoBehaviour {
 
   // Use this for initialization
   public void Awake () {
-    GameObject scriptholder = null;
-    scriptholder = GameObject.Find("script helper");
+    GameObject scriptholder = GameObject.Find("script helper");
     gameSettings = (gameSettings) scriptholder.GetComponent("gameSettings");
     target = (Transform) GameObject.Find("Main Camera").GetComponent(typeof(Transform));
     offset = gameSettings.offsetWidth;

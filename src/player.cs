@@ -58,8 +58,7 @@ public class player : MonoBehaviour {
     {
         // Both lookups assume these scene objects exist; a renamed object throws here before
         // Start.
-        GameObject gameObj = null;
-        gameObj = GameObject.Find("script helper");
+        GameObject gameObj = GameObject.Find("script helper");
         gameSettings = (gameSettings)gameObj.GetComponent("gameSettings");
 
         gameObj = GameObject.Find("Main Camera");
@@ -183,10 +182,9 @@ public class player : MonoBehaviour {
 
                 // Zeroing vertical velocity first makes the double jump height independent of
                 // falling speed.
-                int tmpY = 0;
-                Vector3 tmpV = rigidbody.velocity;
-                tmpV.y = tmpY;
-                rigidbody.velocity = tmpV;
+                Vector3 velocity = rigidbody.velocity;
+                velocity.y = 0;
+                rigidbody.velocity = velocity;
 
                 gameSounds.Jump();
 

@@ -8,8 +8,7 @@ public class star : MonoBehaviour {
 	
 	public void Awake()
     {
-        GameObject gameObj = null;
-        gameObj = GameObject.Find("script helper");
+        GameObject gameObj = GameObject.Find("script helper");
         gameSettings = (gameSettings)gameObj.GetComponent("gameSettings");
 
         gameObj = GameObject.Find("Main Camera");
