@@ -15,14 +15,14 @@ public class collectable : MonoBehaviour
 	}
 	
 	public void OnTriggerEnter (Collider other) {
-		Stuff();
+		Collect();
 	}
 
 	/// <summary>
 	/// The object's name is passed on as the collected item's key. The object is destroyed last,
 	/// because the calls above read its name.
 	/// </summary>
-	public void Stuff () {
+	public void Collect () {
 		Debug.Log( "collected: "+transform.name ) ;
 		logicEvents.Collected(transform.name);
 		gameSounds.ItemGet();

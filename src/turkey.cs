@@ -18,10 +18,10 @@ public class turkey : MonoBehaviour {
 	/// </summary>
 	public void OnTriggerEnter(Collider other)
     {
-        StartCoroutine(Stuff());
+        StartCoroutine(ReachGoal());
     }
 
-    public IEnumerator Stuff()
+    public IEnumerator ReachGoal()
     {
         logicEvents.LevelComplete();
         // Goal adds 500 after LevelComplete runs; destroyed a frame later.
