@@ -95,8 +95,8 @@ public class levelBuilder : MonoBehaviour
 		GameObject starBurstPlanted = null;
 		// The int Random.Range excludes its upper bound, so this gives 1 or 2, which is a 1 in 2
 		// chance of a star pattern.
-		int lookSee = Random.Range(1,3);
-		if (lookSee == 1 && endPlanted == false)
+		int roll = Random.Range(1,3);
+		if (roll == 1 && endPlanted == false)
 		{
 			starBurstPlanted = Instantiate(starPatterns[ Random.Range(0 , starPatterns.Length) ] , platformPlanted.transform.position , this.spawner.transform.rotation ) as GameObject;
 			var randomOffsetX = starBurstPlanted.transform.position.x + Random.Range(0,platformPlanted.renderer.bounds.size.x);
@@ -106,9 +106,9 @@ public class levelBuilder : MonoBehaviour
 		GameObject lifePlanted = null;
 		// This gives a value from 1 to 4, so a life spawns with a 1 in 4 chance, capped by
 		// maxLives. On a first level the first life is forced whatever the roll.
-		lookSee = Random.Range(1,5); //how often do i want to spawn a new life?
+		roll = Random.Range(1,5); //how often do i want to spawn a new life?
 		if (
-		(lookSee == 1 && gameSettings.maxLives > livesSpawned && endPlanted == false && gameSettings.distanceTravelled > 0) || (firstLevel && firstLevelLiveSpawned == false && endPlanted == false && gameSettings.distanceTravelled > 0)
+		(roll == 1 && gameSettings.maxLives > livesSpawned && endPlanted == false && gameSettings.distanceTravelled > 0) || (firstLevel && firstLevelLiveSpawned == false && endPlanted == false && gameSettings.distanceTravelled > 0)
 		)
 		{
 			// Each cat prefab is used at most once, since it is removed below. If pileOfCats is
@@ -135,8 +135,8 @@ public class levelBuilder : MonoBehaviour
 			firstLevel = true;
 			
 		GameObject collectablePlanted = null;
-		lookSee = Random.Range(1,5); //how often do i want to spawn a new collectable?
-		if (lookSee == 1 && gameSettings.maxCollectables > collectablesSpawned && endPlanted == false && gameSettings.distanceTravelled > 0)
+		roll = Random.Range(1,5); //how often do i want to spawn a new collectable?
+		if (roll == 1 && gameSettings.maxCollectables > collectablesSpawned && endPlanted == false && gameSettings.distanceTravelled > 0)
 		{
 			// The int overload of Random.Range gives a whole number from 5 to 9 heights above the
 			// platform.

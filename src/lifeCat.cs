@@ -28,12 +28,12 @@ public class lifeCat : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		GameObject script_helper = GameObject.Find ( "script helper" );
-		gameSettings = ( gameSettings ) script_helper.GetComponent ( typeof ( gameSettings ) );
-		script_helper = GameObject.Find ( "Main Camera" );
-		gameSounds = ( gameSounds ) script_helper.GetComponent ( typeof ( gameSounds ) );
-		script_helper = GameObject.Find ( "script helper" );
-		logicEvents = ( logicEvents ) script_helper.GetComponent ( typeof ( logicEvents ) );
+		GameObject gameObj = GameObject.Find ( "script helper" );
+		gameSettings = ( gameSettings ) gameObj.GetComponent ( typeof ( gameSettings ) );
+		gameObj = GameObject.Find ( "Main Camera" );
+		gameSounds = ( gameSounds ) gameObj.GetComponent ( typeof ( gameSounds ) );
+		gameObj = GameObject.Find ( "script helper" );
+		logicEvents = ( logicEvents ) gameObj.GetComponent ( typeof ( logicEvents ) );
 	}
 	
 	public virtual void Start(){
@@ -110,9 +110,9 @@ public class lifeCat : MonoBehaviour
 			// x is not smoothed. The cat is pinned at the leader's width divided by offSet behind
 			// the leader, so a bigger offSet keeps it closer.
 			var xoffset = leader.transform.position.x - (leader.renderer.bounds.size.x / offSet);
-			var werner = transform.position;  //vector3 is a struct so copies value not reference
-			werner.x = xoffset;
-			transform.position = werner;
+			var position = transform.position;  //vector3 is a struct so copies value not reference
+			position.x = xoffset;
+			transform.position = position;
 			
 		}
 		else

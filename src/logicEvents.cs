@@ -28,13 +28,13 @@ public class logicEvents : MonoBehaviour {
   public List<GameObject> leaderList;
 
   public void Awake() {
-    GameObject scriptholder = GameObject.Find("script helper");
-    gameSettings = (gameSettings) scriptholder.GetComponent("gameSettings");
+    GameObject gameObj = GameObject.Find("script helper");
+    gameSettings = (gameSettings) gameObj.GetComponent("gameSettings");
     target = (Transform)GameObject.Find("Main Camera").GetComponent(typeof(Transform));
-    scriptholder = GameObject.Find("Main Camera");
-    this.gameSounds = (gameSounds) scriptholder.GetComponent("gameSounds");
-    scriptholder = GameObject.Find("script helper");
-    this.levelBuilder = (levelBuilder) scriptholder.GetComponent("levelBuilder");
+    gameObj = GameObject.Find("Main Camera");
+    this.gameSounds = (gameSounds) gameObj.GetComponent("gameSounds");
+    gameObj = GameObject.Find("script helper");
+    this.levelBuilder = (levelBuilder) gameObj.GetComponent("levelBuilder");
     StartCoroutine(FadeIn());
 }
   

@@ -50,7 +50,7 @@ public class player : MonoBehaviour {
     public bool firing;
     public bool landing;
 
-    GameObject platformName;
+    GameObject currentPlatform;
 
     public bool jumping;
 
@@ -224,13 +224,13 @@ public class player : MonoBehaviour {
         }
     }
 
-    public IEnumerator OnCollisionEnter(Collision tagName)
+    public IEnumerator OnCollisionEnter(Collision collision)
     {
-        if (tagName.gameObject.CompareTag("platform"))
+        if (collision.gameObject.CompareTag("platform"))
         {
             // Assumes every platform-tagged collider has a parent; its position decides top versus
             // side contact.
-            platformName = tagName.gameObject.transform.parent.gameObject;
+            currentPlatform = collision.gameObject.transform.parent.gameObject;
             pixelOffset = 0;
             frame = 0;
             GetComponent<Renderer>().material = materialLanding;
@@ -239,7 +239,7 @@ public class player : MonoBehaviour {
             landing = true;
 
             // Only contact from above refills jumps and plays the landing sound.
-            if (transform.position.y > platformName.transform.position.y)
+            if (transform.position.y > currentPlatform.transform.position.y)
             {
                 grounded = true;
                 jumpsAllowed = 1;
@@ -256,19 +256,19 @@ public class player : MonoBehaviour {
         
     }
    
-    public void OnCollisionStay(Collision platform)
+    public void OnCollisionStay(Collision collision)
     {
         // Uses the platform from the last enter; called before any enter, this would fail on null.
-        if (transform.position.y > platformName.transform.position.y)
+        if (transform.position.y > currentPlatform.transform.position.y)
         {
             grounded = true;
             jumpsAllowed = 1;
         }
     }
     
-    public void OnCollisionExit(Collision platformName)
+    public void OnCollisionExit(Collision collision)
     {
-        if (platformName.gameObject.CompareTag("platform"))
+        if (collision.gameObject.CompareTag("platform"))
         {
             GetComponent<Renderer>().material = materialJumping;
             pixelOffset = 0;
@@ -281,12 +281,12 @@ public class player : MonoBehaviour {
             // edge still counts.
             StartCoroutine(GroundedFalse());
 
-            if (transform.position.y > platformName.transform.position.y)
+            if (transform.position.y > collision.transform.position.y)
             {
                 jumpsAllowed = 1;
             }
 
-            gameSettings.lastPlatform = platformName.transform;
+            gameSettings.lastPlatform = collision.transform;
             
         }
 
