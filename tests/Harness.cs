@@ -30,6 +30,13 @@ public abstract class Harness : IDisposable
 
 	protected static void Play(params string[] lines) { foreach (var line in lines) Game.Play(line); }
 
+	/// <summary>Back to the main menu, as a finished level or the ending goes.</summary>
+	protected static void Reload()
+	{
+		Application.LoadLevel("mainMenu");
+		Play("wait 0.04");
+	}
+
 	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	/// <summary>Plays as a player who jumps at the end of each platform, for up to that long.</summary>

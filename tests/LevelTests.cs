@@ -35,8 +35,7 @@ public class LevelTests : Harness
 		for (int world = 1; world <= 3; world++)
 			for (int level = 1; level <= 3; level++)
 			{
-				Application.LoadLevel("mainMenu");
-				Play("wait 0.04");
+				Reload();
 				var after = Mark();
 				Play("LoadLevelW" + world + "L" + level, "wait 0.3");
 				Assert.True(iTween.cameraFadeAmount > 0.5f && !after().Contains("scene level"));
@@ -247,8 +246,8 @@ public class LevelTests : Harness
 		Assert.NotNull(GameObject.Find("hint"));
 		Play("wait 1");
 		Assert.Null(GameObject.Find("hint"));
-		Application.LoadLevel("mainMenu");
-		Play("wait 0.04", "LoadLevelW1L2", "wait 0.6");
+		Reload();
+		Play("LoadLevelW1L2", "wait 0.6");
 		Assert.Null(GameObject.Find("hint"));
 	}
 

@@ -7,12 +7,6 @@ public class MenuTests : Harness
 {
 	static mainMenu Menu { get { return Find<mainMenu>("menu"); } }
 
-	static void Reload()
-	{
-		Application.LoadLevel("mainMenu");
-		Play("wait 0.04");
-	}
-
 	[Fact]
 	public void BootWritesEachFlagThenLoadsTheMenu()
 	{
